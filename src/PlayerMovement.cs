@@ -66,6 +66,8 @@ public class PlayerMovement: MonoBehaviour {
 				}
 			}
 		} else {
+			// == holds within 1e-5, so a walk can stop just short of its tile: settle on it exactly.
+			transform.position = targetPosition;
 			if (isLast) {
 				animator.SetBool ("movement", false);
 			}
