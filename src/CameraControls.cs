@@ -53,8 +53,9 @@ public class CameraControls : MonoBehaviour
                 }
             }
 
-            // Offsets are in local space, so a tilted camera pans along its own axes.
-            transform.Translate(camPos, Space.Self);
+            // Offsets are in world space, so a tilted camera pans level and zooms straight up or down,
+            // as the height bounds above assume.
+            transform.Translate(camPos, Space.World);
         }
     }
     public void ResetPosition() {

@@ -170,7 +170,7 @@ public class MapInit : MonoBehaviour {
         // bottom, so the button rectangle is flipped before testing. Clicks on the button must not
         // also select or move on the map.
         var endTurnButton = new Rect(rectEndTurnButton.x, Screen.height - rectEndTurnButton.y - rectEndTurnButton.height, rectEndTurnButton.width, rectEndTurnButton.height);
-        if (!endTurnButton.Contains(Input.mousePosition)) {
+        if (!isMenuActive && !endTurnButton.Contains(Input.mousePosition)) {
             //Raycast and select tile
             RaycastHit hit;
             Ray ray = Camera.main.ScreenPointToRay (Input.mousePosition);
@@ -224,7 +224,7 @@ public class MapInit : MonoBehaviour {
                             //Some mumbo jumbo to get a list of connected tiles between selection and ray-hit
                             walkPath = astar.FindPath(target, selected, alivePlayers, aliveEnemies);
                             walkPlayer = player;
-                            canMove = false;
+                            canMove = walkPath == null;
                         }
 
                         if (zombieTargeted != null)
@@ -293,7 +293,7 @@ public class MapInit : MonoBehaviour {
         }
         // Enemy movement is refilled only when the enemy turn ends, so it is full again at the
         // start of their next turn.
-        if (!yourTurn && canMove && EnemyMove())
+        if (!yourTurn && canMove && !isMenuActive && EnemyMove())
         {
             foreach (var enemy in aliveEnemies) {
                 enemy.movement = enemy.maxMovement;
@@ -526,6 +526,12 @@ public class MapInit : MonoBehaviour {
         gameStarted = true;
         // Reset so that only the tutorial case below turns the tutorial text back on.
         tutorialStage = -1;
+        // A level starts on the player's turn, with no walk or attack left over from the last one.
+        yourTurn = true;
+        canMove = true;
+        walkPath = null;
+        attackPlayer = null;
+        zombieTargeted = null;
         controls.ResetPosition();
         GameObject temp; GameObject temp2;
         switch (index) {

@@ -51,12 +51,12 @@ public class PlayerMovement: MonoBehaviour {
 			// Walking only starts once a full step of turning no longer changes the facing, so the
 			// soldier turns first and then moves.
 			if (newDir == transform.forward) {
-				targetRotation = transform.position;
 				if (targetPosition != transform.position) {
 					//rotate to face the correct direction then stop rotating and move
 					transform.position = Vector3.MoveTowards(transform.position, targetPosition, modifier * moveSpeed * Time.deltaTime);
 					animator.SetBool ("movement", true);
 				}
+				targetRotation = transform.position;
 			} else {
 				transform.forward = newDir;
 				// The walk animation is only switched off on the last leg of a path, so it does

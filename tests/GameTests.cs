@@ -47,7 +47,7 @@ public class GameTests {
 
     [Fact]
     public void LevelButtonStartsItsLevelAndResetsTheCamera() {
-        Play(Level1, Left, "mouse 1020 384", "wait 10", "key Escape", Level2, Left, "wait 1");
+        Play(Level1, Left, "mouse 1020 384", "wait 10", EndTurn, Left, "wait 3", "key Escape", Level2, Left, "wait 1");
         Assert.Equal(new[] { "Hugh Mungus", "Sir Cumference", "Neil Baiter", "Jack Mehoff" }, map.players.Select(p => p.playerName));
         Assert.Equal(new Vector3(10, 0.05f, 10), Soldier.transform.position);
         Assert.Equal(10, map.enemies.Count(e => e.Alive && e.GetComponent<ZombieMovement>() != null));
@@ -55,6 +55,9 @@ public class GameTests {
         Assert.Equal(400, Active("floor") + Active("wall"));
         Assert.Equal(new Vector3(4, 6, -4), Camera.main.transform.position);
         Assert.False(Drawn("texture logo"));
+        Assert.False(Drawn("texture enemyTurn"));  // the enemy turn and the zombie's walk of the left level are over
+        Play("tile 10 10", Left, "tile 8 10", Right, "wait 100");
+        Assert.Equal(new Vector3(8, 0.05f, 10), Soldier.transform.position);
     }
 
     [Fact]
@@ -168,12 +171,14 @@ public class GameTests {
         Assert.Equal(new Vector3(4, 6, -4), Camera.main.transform.position);
         Play(Level1, Left, "mouse 1020 384", "wait 10");
         Assert.Equal(new Vector3(5, 6, -4), Camera.main.transform.position);
+        Play("mouse 512 765", "wait 10");  // level, at the height it had
+        Assert.Equal(new Vector3(5, 6, -2.9f), Camera.main.transform.position);
     }
 
     [Fact]
     public void WheelZoomsOnlyBetweenHeights3And20() {
         Play(Level1, Left, "wait 1");
-        foreach (var step in new[] { Tuple.Create("0.5", 4.232f), Tuple.Create("0.5", 4.232f), Tuple.Create("-3", 14.839f), Tuple.Create("-2", 14.839f) }) {
+        foreach (var step in new[] { Tuple.Create("0.5", 3.5f), Tuple.Create("0.5", 3.5f), Tuple.Create("-3", 18.5f), Tuple.Create("-2", 18.5f) }) {
             Play("scroll " + step.Item1);
             Assert.Equal(step.Item2, Camera.main.transform.position.y, 3);
         }

@@ -118,7 +118,7 @@ namespace UnityEngine {
         public float distance;
     }
 
-    public enum Space { Self }
+    public enum Space { World }
 
     public enum KeyCode { Escape, Plus, Minus, KeypadPlus, KeypadMinus }
 }

@@ -90,9 +90,9 @@ namespace UnityEngine {
             set { rotation = Quaternion.LookRotation(value); }
         }
 
-        // Along the object's own axes: Space.Self is the only space the scripts use.
+        // Along the world's axes: Space.World is the only space the scripts use.
         public void Translate(Vector3 translation, Space relativeTo) {
-            position = position + rotation * translation;
+            position = position + translation;
         }
 
         public void Rotate(Vector3 eulers) { rotation = rotation * Quaternion.Euler(eulers); }
