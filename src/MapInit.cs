@@ -14,7 +14,7 @@ public class MapInit : MonoBehaviour {
     private AStar.Point walkPath = null;
     private PlayerMovement walkPlayer = null;
     private PlayerMovement attackPlayer = null;
-    private PlayerMovement zombieTargeted = null;
+    private PlayerMovement attackTarget = null;
 
     public GameObject soldier = null;
     public GameObject zombie = null;
@@ -204,15 +204,15 @@ public class MapInit : MonoBehaviour {
                                 break;
                             }
                         }
-                        foreach (var alivePlayer in aliveEnemies)
+                        foreach (var aliveEnemy in aliveEnemies)
                         {
-                            if (alivePlayer.transform.position.x == hit.transform.position.x &&
-                                alivePlayer.transform.position.z == hit.transform.position.z)
+                            if (aliveEnemy.transform.position.x == hit.transform.position.x &&
+                                aliveEnemy.transform.position.z == hit.transform.position.z)
                             {
                                 found = true;
-                                // zombieTargeted is shared with the enemy logic in EnemyMove,
+                                // attackTarget is shared with the enemy logic in EnemyMove,
                                 // which sets it to a soldier during the enemy turn.
-                                zombieTargeted = alivePlayer;
+                                attackTarget = aliveEnemy;
                                 break;
                             }
                         }
@@ -227,10 +227,10 @@ public class MapInit : MonoBehaviour {
                             canMove = walkPath == null;
                         }
 
-                        if (zombieTargeted != null)
+                        if (attackTarget != null)
                         {
                             attackPlayer = player;
-                            player.TurnTo(zombieTargeted.transform.position);
+                            player.TurnTo(attackTarget.transform.position);
                             canMove = false;
                         }
                         // canMove is false here only if a walk or an attack was started this
@@ -279,11 +279,11 @@ public class MapInit : MonoBehaviour {
                 // Attack type 0 is used on the player's turn and 2 on the enemy's turn.
                 var index = 0;
                 if (!yourTurn) index = 2;
-                attackPlayer.Attack(index, zombieTargeted);
+                attackPlayer.Attack(index, attackTarget);
                 // Clearing these and restoring canMove lets the next click, or the next enemy,
                 // act.
                 attackPlayer = null;
-                zombieTargeted = null;
+                attackTarget = null;
                 canMove = true;
             }
         }
@@ -321,25 +321,25 @@ public class MapInit : MonoBehaviour {
                 // about 1.41.
                 if (Vector3.Distance(player.transform.position, enemy.transform.position) < 2f)
                 {
-                    zombieTargeted = player;
+                    attackTarget = player;
                     break;
                 }
             }
             // An adjacent enemy with fewer than 20 movement cannot attack, so its movement is
             // zeroed to end its turn and the shared target is cleared.
-            if (zombieTargeted != null && enemy.movement < 20 && zombieTargeted.Alive)
+            if (attackTarget != null && enemy.movement < 20 && attackTarget.Alive)
             {
                 enemy.movement = 0;
-                zombieTargeted = null;
+                attackTarget = null;
             }
             else
             {
-                // With 20 or more movement the enemy attacks. zombieTargeted is left set for
+                // With 20 or more movement the enemy attacks. attackTarget is left set for
                 // Update to read when the turn animation finishes.
-                if (enemy.movement >= 20 && zombieTargeted != null)
+                if (enemy.movement >= 20 && attackTarget != null)
                 {
                     attackPlayer = enemy;
-                    enemy.TurnTo(zombieTargeted.transform.position);
+                    enemy.TurnTo(attackTarget.transform.position);
                     canMove = false;
                     break;
                 }
@@ -531,7 +531,7 @@ public class MapInit : MonoBehaviour {
         canMove = true;
         walkPath = null;
         attackPlayer = null;
-        zombieTargeted = null;
+        attackTarget = null;
         controls.ResetPosition();
         GameObject temp; GameObject temp2;
         switch (index) {
