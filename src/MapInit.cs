@@ -255,14 +255,14 @@ public class MapInit : MonoBehaviour {
                 // The step cost is the G difference between this node and its parent, e.g. G 30
                 // with a parent G of 20 costs 10 movement. On the last node, with no parent, the
                 // full G is charged.
-                int E = walkPath.G;
+                int stepCost = walkPath.G;
                 if (walkPath.parent != null)
-                    E -= walkPath.parent.G;
+                    stepCost -= walkPath.parent.G;
                 // Walking stops at the first step the unit can no longer afford, so a path longer
                 // than the remaining movement is cut short rather than refused.
-                if (walkPlayer.movement - E >= 0)
+                if (walkPlayer.movement - stepCost >= 0)
                 {
-                    walkPlayer.movement -= E;
+                    walkPlayer.movement -= stepCost;
                     walkPath = walkPath.parent;
                 }
                 else
@@ -277,9 +277,9 @@ public class MapInit : MonoBehaviour {
             if (!attackPlayer.IsPlayerMoving())
             {
                 // Attack type 0 is used on the player's turn and 2 on the enemy's turn.
-                var index = 0;
-                if (!yourTurn) index = 2;
-                attackPlayer.Attack(index, attackTarget);
+                var attackType = 0;
+                if (!yourTurn) attackType = 2;
+                attackPlayer.Attack(attackType, attackTarget);
                 // Clearing these and restoring canMove lets the next click, or the next enemy,
                 // act.
                 attackPlayer = null;
@@ -413,28 +413,28 @@ public class MapInit : MonoBehaviour {
         controls.PanningEnabled = !isMenuActive;
         if (isMenuActive)
         {
-            int temp = Screen.width / 4 + 10;
+            int menuTop = Screen.width / 4 + 10;
             GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), pixel);
             GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.width / 4), logo);
-            if (GUI.Button(new Rect(10, temp, 200, 50), "Tutorial"))
+            if (GUI.Button(new Rect(10, menuTop, 200, 50), "Tutorial"))
             {
                 LevelSelected(0);
             }
-            if (GUI.Button(new Rect(10, temp + 60, 200, 50), "Level 1"))
+            if (GUI.Button(new Rect(10, menuTop + 60, 200, 50), "Level 1"))
             {
                 LevelSelected(1);
             }
-            if (GUI.Button(new Rect(10, temp + 120, 200, 50), "Level 2"))
+            if (GUI.Button(new Rect(10, menuTop + 120, 200, 50), "Level 2"))
             {
                 LevelSelected(2);
             }
-            if (GUI.Button(new Rect(10, temp+200, 200, 50), "Exit Game"))
+            if (GUI.Button(new Rect(10, menuTop+200, 200, 50), "Exit Game"))
             {
                 Application.Quit();
             }
             // Resume is offered only after a level has started, so Escape cannot hide the menu
             // before a game exists.
-            if (gameStarted && GUI.Button(new Rect(220, temp, 200, 50), "Resume Game")) {
+            if (gameStarted && GUI.Button(new Rect(220, menuTop, 200, 50), "Resume Game")) {
                 isMenuActive = false;
             }
         }
