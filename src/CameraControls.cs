@@ -39,10 +39,9 @@ public class CameraControls : MonoBehaviour
             if (Input.GetAxis("Mouse ScrollWheel") != 0f)
             {
                 float mScroll = speed * Input.GetAxis("Mouse ScrollWheel");
-                var cHeight = transform.position;
 
                 //Lower bound
-                if (cHeight.y - mScroll > 3f)
+                if (transform.position.y - mScroll > 3f)
                 {
                     //Upper bound
                     if (transform.position.y - mScroll < 20f) {

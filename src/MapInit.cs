@@ -122,8 +122,8 @@ public class MapInit : MonoBehaviour {
 		float height  = 0.1f;
 		float height2 = 1.2f;
 		
-		float x1 = (float)tileX - 0.5f;
-		float y1 = (float)tileY - 0.5f;
+		float x1 = tileX - 0.5f;
+		float y1 = tileY - 0.5f;
 		
 		float x2 = x1 + 1f;
 		float y2 = y1 + 1f;
@@ -309,7 +309,6 @@ public class MapInit : MonoBehaviour {
 
     bool EnemyMove()
     {
-        bool finished = false;
         // Handles at most one acting enemy per call and breaks out when one starts walking or
         // attacking. Update calls this again once canMove is restored, so enemies act one after
         // another across frames.
@@ -344,12 +343,10 @@ public class MapInit : MonoBehaviour {
                     break;
                 }
                 AStar.Point start = new AStar.Point((int)enemy.transform.position.x, (int)enemy.transform.position.z);
-                AStar.Point path = null;
                 AStar.Point bestPath = null;
                 foreach (var player in alivePlayers)
                 {
-                    path = new AStar.Point((int)player.transform.position.x, (int)player.transform.position.z);
-                    path = astar.FindPath(path, start, alivePlayers, aliveEnemies);
+                    AStar.Point path = astar.FindPath(new AStar.Point((int)player.transform.position.x, (int)player.transform.position.z), start, alivePlayers, aliveEnemies);
                     if (path != null)
                     {
                         //Stop one tile before the player
@@ -400,11 +397,7 @@ public class MapInit : MonoBehaviour {
             }
         }
         // The enemy turn is over only when every living enemy has spent or forfeited its movement.
-        if (!aliveEnemies.Any(x => x.movement > 0))
-        {
-            finished = true;
-        }
-        return finished;
+        return !aliveEnemies.Any(x => x.movement > 0);
     }
 
     void OnGUI()
